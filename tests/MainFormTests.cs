@@ -13,7 +13,7 @@ namespace PasswordChameleon.Tests
             var ui = new Thread(() => typeof(MainForm).Assembly.EntryPoint.Invoke(null, null));
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
-            while (ui.IsAlive && Application.OpenForms.Count == 0 || !Application.OpenForms[0].IsHandleCreated)
+            while (ui.IsAlive && (Application.OpenForms.Count == 0 || !Application.OpenForms[0].IsHandleCreated))
             {
                 Thread.Sleep(100);
             }
