@@ -10,6 +10,7 @@ namespace PasswordChameleon.Tests
         [InlineData("example.com", "1j&few$#QG")] // no digit: the first character becomes '1'
         [InlineData("reddit.com", "3k@SBvVC7P")] // no symbol: the third character becomes '@'
         [InlineData("github.com", "G$P4po!DXw")] // digit, letter and symbol: kept as it is
+        [InlineData("stripe.com", "1n@SaqoHqu")] // the '@' replaces the only digit, so the first character becomes '1'
         [InlineData("EXAMPLE.com", "1j&few$#QG")] // the site name's case is ignored
         public void GeneratePasswordEncodesTheHashOfSecretAndSite(string siteName, string expected)
         {

@@ -23,7 +23,7 @@ namespace PasswordChameleon.Model
             // Lowercase the site name.
             string combined =
                 secretPassword + ":" +
-                siteName.ToLower();
+                siteName.ToLowerInvariant();
 
             // Generate a SHA-1 hash.
             byte[] combinedBytes = ConvertToByteArray(combined);
@@ -40,7 +40,10 @@ namespace PasswordChameleon.Model
 
         static byte[] Encrypt(byte[] data)
         {
-            return new SHA1Managed().ComputeHash(data);
+            using (var sha1 = new SHA1Managed())
+            {
+                return sha1.ComputeHash(data);
+            }
         }
 
         static string ConvertToPasswordString(byte[] data)
@@ -84,6 +87,11 @@ namespace PasswordChameleon.Model
             if (!password.Any(c => !char.IsLetter(c) && !char.IsNumber(c)))
             {
                 password = password.Substring(0, 2) + '@' + password.Substring(3);
+            }
+            // the '@' or 'a' may have replaced the only number or letter: ensure again
+            if (!password.Any(char.IsNumber) || !password.Any(char.IsLetter))
+            {
+                password = EnsureNumberAndLetter(password);
             }
             return password;
         }
