@@ -27,10 +27,10 @@ namespace PasswordChameleon.Model
 
             // Generate a SHA-1 hash.
             byte[] combinedBytes = ConvertToByteArray(combined);
-            byte[] encryptedBytes = Encrypt(combinedBytes);
+            byte[] hashBytes = Hash(combinedBytes);
 
             // convert hash to a password
-            return ConvertToPasswordString(encryptedBytes);
+            return ConvertToPasswordString(hashBytes);
         }
 
         static byte[] ConvertToByteArray(string data)
@@ -38,7 +38,7 @@ namespace PasswordChameleon.Model
             return new UTF8Encoding().GetBytes(data);
         }
 
-        static byte[] Encrypt(byte[] data)
+        static byte[] Hash(byte[] data)
         {
             using (var sha1 = new SHA1Managed())
             {
